@@ -1,0 +1,57 @@
+using UnityEngine;
+using System;
+
+public class FunctionTimer : MonoBehaviour
+{
+    private Action action;
+    private float timer;
+    private bool isDestoyed;
+
+    /// <summary>
+    /// A new GameObject's hook calls this timer's Update every frame, so the action runs after the
+    /// given seconds.
+    /// </summary>
+    public static FunctionTimer Create(Action action, float timer)
+    {
+        FunctionTimer functionTimer = new FunctionTimer(action, timer);
+        GameObject gameObject = new GameObject("FunctionTimer", typeof(MonobaheviourHook));
+        gameObject.GetComponent<MonobaheviourHook>().onUpdate = functionTimer.Update;
+        return functionTimer;
+    }
+
+    private FunctionTimer(Action action, float timer)
+    {
+        this.action = action;
+        this.timer = timer;
+        isDestoyed = false;
+    }
+
+    public void Update()
+    {
+        // Once fired, Update does nothing more, so the action runs at most once.
+        if (!isDestoyed)
+        {
+            timer -= Time.deltaTime;
+            // A timer of 0 fires on the first frame.
+            if (timer < 0)
+            {
+                action();
+                DestroySelf();
+            }
+        }
+    }
+
+    private void DestroySelf()
+    {
+        isDestoyed = true;
+    }
+
+    private class MonobaheviourHook : MonoBehaviour
+    {
+        public Action onUpdate;
+        private void Update()
+        {
+            if (onUpdate != null) onUpdate();
+        }
+    }
+}
