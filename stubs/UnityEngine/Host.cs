@@ -25,6 +25,7 @@ namespace UnityEngine
             coroutines.Clear();
             started.Clear();
             Physics2D.contacts.Clear();
+            Physics2D.ignoredLayers.Clear();
             Time.time = 0;
             Input.Hold();
             Input.NextFrame();

@@ -60,6 +60,17 @@ namespace UnityEngine
         // Colliders this close count as touching.
         private const float contactOffset = 0.01f;
         internal static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
+        internal static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+
+        // The project's layer collision matrix: these two layers neither push nor touch each other.
+        public static void IgnoreLayerCollision(int layer1, int layer2)
+        {
+            ignoredLayers.Add((layer1, layer2));
+            ignoredLayers.Add((layer2, layer1));
+        }
+
+        private static bool Meet(Collider2D a, Collider2D b) =>
+            a.gameObject != b.gameObject && !ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer));
 
         private static IEnumerable<Collider2D> Colliders() =>
             Host.objects.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<Collider2D>()).Where(c => c.enabled);
@@ -110,7 +121,7 @@ namespace UnityEngine
             {
                 body.Move(dt);
                 foreach (var a in colliders.Where(c => c.gameObject == body.gameObject && !c.isTrigger))
-                    PushOut(body, a, colliders.Where(b => b.gameObject != body.gameObject && !b.isTrigger).ToList());
+                    PushOut(body, a, colliders.Where(b => Meet(a, b) && !b.isTrigger).ToList());
             }
 
             var touching = new HashSet<(Collider2D, Collider2D)>();
@@ -118,7 +129,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    if (a.gameObject != b.gameObject && (a.GetComponent<Rigidbody2D>() != null || b.GetComponent<Rigidbody2D>() != null)
+                    if (Meet(a, b) && (a.GetComponent<Rigidbody2D>() != null || b.GetComponent<Rigidbody2D>() != null)
                         && Overlap(a.min.x, a.max.x, b.min.x, b.max.x) > -contactOffset && Overlap(a.min.y, a.max.y, b.min.y, b.max.y) > -contactOffset)
                         touching.Add((a, b));
                 }

@@ -79,15 +79,17 @@ namespace UnityEngine.SceneManagement
     {
         public int buildIndex;
         public string name;
+        public int handle;
     }
 
-    // Makes a scene the active one; nothing is loaded, since the scenes are not written.
+    // Makes a scene the active one, with a new handle at each load; nothing is loaded, since the scenes
+    // are not written.
     public static class SceneManager
     {
         private static Scene active;
 
         public static Scene GetActiveScene() => active;
-        public static void LoadScene(int sceneBuildIndex) => active = new Scene { buildIndex = sceneBuildIndex };
-        public static void LoadScene(string sceneName) => active = new Scene { buildIndex = -1, name = sceneName };
+        public static void LoadScene(int sceneBuildIndex) => active = new Scene { buildIndex = sceneBuildIndex, handle = active.handle + 1 };
+        public static void LoadScene(string sceneName) => active = new Scene { buildIndex = -1, name = sceneName, handle = active.handle + 1 };
     }
 }
