@@ -14,6 +14,7 @@ public class Botao : MonoBehaviour
     void Start()
     {
         audio = GetComponent<AudioSource>();
+        buttonTimer = buttonTimerReset;
     }
 
     /// <summary>

@@ -17,16 +17,16 @@ public class ParedeInvisivelControl : MonoBehaviour
     {
         if (isActive && canAnimate)
         {
-            if (anim.clip != desaparecer)
+            if (anim.clip != aparecer)
             {
-                Desaparecer();
+                Aparecer();
             }
         }
         if (!isActive && canAnimate)
         {
-            if (anim.clip != aparecer)
+            if (anim.clip != desaparecer)
             {
-                Aparecer();
+                Desaparecer();
             }
         }
     }
