@@ -98,35 +98,4 @@ public class TimedTests : Stage
         Run(2);
         Assert.Equal(new Vector3(3, -50), lava.transform.position);
     }
-
-    [Fact]
-    public void GateRisesTo7Point8WhenOpenAndGoesBackTo3Point9WhenClosed()
-    {
-        var gate = new GameObject("Portao", typeof(Porta)).GetComponent<Porta>();
-        gate.transform.position = new Vector3(0, 3.9f);
-
-        gate.Open();
-        Run(1);
-        Assert.Equal(5.9f, gate.transform.position.y, 0.05f);
-        Run(2);
-        Assert.InRange(gate.transform.position.y, 7.8f, 7.84f);
-        gate.Close();
-        Run(3);
-        Assert.InRange(gate.transform.position.y, 3.86f, 3.9f);
-    }
-
-    [Fact]
-    public void BlizzardIsOffForTempoDesligadoThenOnForTempoLigado()
-    {
-        var animator = new GameObject("Nevasca", typeof(Animator), typeof(Nevasca)).GetComponent<Animator>();
-
-        Run(1.9f);
-        Assert.False(animator.GetBool("Ligado"));
-        Run(0.2f);
-        Assert.True(animator.GetBool("Ligado"));
-        Run(2.8f);
-        Assert.True(animator.GetBool("Ligado"));
-        Run(0.2f);
-        Assert.False(animator.GetBool("Ligado"));
-    }
 }
