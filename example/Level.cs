@@ -44,14 +44,11 @@ public static class Level
         var overlay = new GameObject("Transicao");
         overlay.SetActive(false);
         var move = player.GetComponent<Move>();
-        foreach (var (field, value) in new (string, object)[]
-        {
+        Host.Set(move,
             ("rb", player.GetComponent<Rigidbody2D>()), ("anim", player.GetComponent<Animator>()), ("spr", player.GetComponent<SpriteRenderer>()),
             ("lava", lava), ("moveSpeed", 5f), ("jumpForce", 8f), ("aceleracaoGround", 50f), ("desaceleracaoGround", 50f),
             ("aceleracaoIce", 10f), ("desaceleracaoIce", 2f), ("groundLayer", (LayerMask)(1 << GroundLayer)), ("feet", feet),
-            ("forcaKnockback", 6f), ("tempoImune", 1f), ("txt", new GameObject("Vidas", typeof(Text)).GetComponent<Text>()), ("transicao", overlay),
-        })
-            Host.Set(move, field, value);
+            ("forcaKnockback", 6f), ("tempoImune", 1f), ("txt", new GameObject("Vidas", typeof(Text)).GetComponent<Text>()), ("transicao", overlay));
         move.vidas = 3;
         return move;
     }
@@ -74,8 +71,7 @@ public static class Level
         var inimigo = enemy.GetComponent<Inimigo>();
         (inimigo.pos1, inimigo.pos2) = (new GameObject("pos1").transform, new GameObject("pos2").transform);
         (inimigo.pos1.position, inimigo.pos2.position) = (new Vector3(left, 0), new Vector3(right, 0));
-        Host.Set(inimigo, "speed", 2f);
-        Host.Set(inimigo, "heart", heart);
+        Host.Set(inimigo, ("speed", 2f), ("heart", heart));
         return inimigo;
     }
 

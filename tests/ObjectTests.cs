@@ -14,8 +14,7 @@ public class ObjectTests : Stage
         var (on, off) = (new Sprite(), new Sprite());
         var botao = button.GetComponent<Botao>();
         (button.GetComponent<CapsuleCollider2D>().isTrigger, button.GetComponent<CapsuleCollider2D>().size) = (true, new Vector2(1, 0.2f));
-        foreach (var (field, value) in new (string, object)[] { ("buttonTimerReset", 3f), ("sprite", button.GetComponent<SpriteRenderer>()), ("buttonOn", on), ("buttonOff", off), ("porta", gate.GetComponent<Porta>()) })
-            Host.Set(botao, field, value);
+        Host.Set(botao, ("buttonTimerReset", 3f), ("sprite", button.GetComponent<SpriteRenderer>()), ("buttonOn", on), ("buttonOff", off), ("porta", gate.GetComponent<Porta>()));
         Level.Box("Caixa", "Untagged", 0, 0.5f, 0.5f, 0.5f, typeof(Rigidbody2D));
 
         Run(0.3f);
@@ -117,8 +116,7 @@ public class ObjectTests : Stage
         var (pos1, pos2) = (new GameObject("pos1"), new GameObject("pos2"));
         (pos1.transform.position, pos2.transform.position) = (new Vector3(-5, 0), new Vector3(2, 0));
         var controller = rat.GetComponent<RatoController>();
-        foreach (var (field, value) in new (string, object)[] { ("speed", 2f), ("dashSpeed", 6f), ("jumpForce", 5f), ("pos1", pos1), ("pos2", pos2), ("detectionRange", 3f), ("recoverSpeed", 1f), ("playerLayer", (LayerMask)(1 << Level.PlayerLayer)) })
-            Host.Set(controller, field, value);
+        Host.Set(controller, ("speed", 2f), ("dashSpeed", 6f), ("jumpForce", 5f), ("pos1", pos1), ("pos2", pos2), ("detectionRange", 3f), ("recoverSpeed", 1f), ("playerLayer", (LayerMask)(1 << Level.PlayerLayer)));
         var body = rat.GetComponent<Rigidbody2D>();
 
         Run(1.1f);
@@ -142,12 +140,11 @@ public class ObjectTests : Stage
         (points[0].transform.position, points[1].transform.position) = (new Vector3(10, 0), new Vector3(4, 0));
         (points[2].transform.position, points[3].transform.position) = (new Vector3(0, 5), new Vector3(0, 0));
         var bat = Host.Prefab(new GameObject("Morcego", typeof(Morcegos)));
-        Host.Set(bat.GetComponent<Morcegos>(), "morcegoSpeed", 10f);
+        Host.Set(bat.GetComponent<Morcegos>(), ("morcegoSpeed", 10f));
         var spawner = Host.Prefab(new GameObject("Spawn", typeof(MorcegoSpawn)));
-        Host.Set(spawner.GetComponent<MorcegoSpawn>(), "morcego", bat);
+        Host.Set(spawner.GetComponent<MorcegoSpawn>(), ("morcego", bat));
         var wave = Level.Trigger(Level.Box("Onda", "Untagged", 0, 0, 2, 2, typeof(Onda))).GetComponent<Onda>();
-        foreach (var (field, value) in new (string, object)[] { ("spawnMorcegos", spawner), ("inicio", points[0]), ("fim", points[1]), ("alto", points[2]), ("baixo", points[3]), ("speed", 2f), ("spawnSpeed", 1f) })
-            Host.Set(wave, field, value);
+        Host.Set(wave, ("spawnMorcegos", spawner), ("inicio", points[0]), ("fim", points[1]), ("alto", points[2]), ("baixo", points[3]), ("speed", 2f), ("spawnSpeed", 1f));
         Random.InitState(0);
         Level.Player(0, 0).GetComponent<Rigidbody2D>().gravityScale = 0;
 
@@ -200,8 +197,7 @@ public class ObjectTests : Stage
         var (appear, disappear) = (new AnimationClip(), new AnimationClip());
         var control = wall.GetComponent<ParedeInvisivelControl>();
         var animation = wall.GetComponent<Animation>();
-        foreach (var (field, value) in new (string, object)[] { ("anim", animation), ("aparecer", appear), ("desaparecer", disappear) })
-            Host.Set(control, field, value);
+        Host.Set(control, ("anim", animation), ("aparecer", appear), ("desaparecer", disappear));
         var player = Level.Box("Player", "Player", 5, 0, 1, 1, typeof(Rigidbody2D)).GetComponent<Rigidbody2D>();
         player.gravityScale = 0;
 

@@ -167,9 +167,7 @@ public class PlayerTests : Stage
         GameObject Feather(float x)
         {
             var feather = Level.Trigger(Level.Box("Pena", "Untagged", x, 0, 0.5f, 0.5f, typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(Pena)));
-            Host.Set(feather.GetComponent<Pena>(), "rb", feather.GetComponent<Rigidbody2D>());
-            Host.Set(feather.GetComponent<Pena>(), "timer", 1f);
-            Host.Set(feather.GetComponent<Pena>(), "timerRenderMax", 0.1f);
+            Host.Set(feather.GetComponent<Pena>(), ("rb", feather.GetComponent<Rigidbody2D>()), ("timer", 1f), ("timerRenderMax", 0.1f));
             return feather;
         }
         var taken = Feather(0);

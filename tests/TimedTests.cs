@@ -34,7 +34,7 @@ public class TimedTests : Stage
     public void MenuButtonsLoadTheirScenesAndQuit()
     {
         var menus = new GameObject("Canvas", typeof(Menu), typeof(MenuGameOver), typeof(GameManager), typeof(Cutscene));
-        Host.Set(menus.GetComponent<Cutscene>(), "cena", 4);
+        Host.Set(menus.GetComponent<Cutscene>(), ("cena", 4));
         SceneManager.LoadScene(2);
 
         menus.GetComponent<Menu>().play();
@@ -60,7 +60,7 @@ public class TimedTests : Stage
     {
         var text = new GameObject("Texto", typeof(Text));
         text.transform.position = new Vector3(0, 44.5f);
-        Host.Set(new GameObject("Creditos", typeof(creditosCode)).GetComponent<creditosCode>(), "a", text);
+        Host.Set(new GameObject("Creditos", typeof(creditosCode)).GetComponent<creditosCode>(), ("a", text));
         SceneManager.LoadScene(3);
 
         Run(2);

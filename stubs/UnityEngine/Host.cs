@@ -40,8 +40,14 @@ namespace UnityEngine
             return gameObject;
         }
 
-        public static void Set(object target, string field, object value) =>
-            (target.GetType().GetField(field, Fields) ?? throw new MissingFieldException(target.GetType().Name, field)).SetValue(target, value);
+        public static void Set(object target, params (string field, object value)[] fields)
+        {
+            foreach (var (field, value) in fields)
+                (target.GetType().GetField(field, Fields) ?? throw new MissingFieldException(target.GetType().Name, field)).SetValue(target, value);
+        }
+
+        // The components of that type on the objects that are in the scene and active.
+        internal static IEnumerable<T> Active<T>() => objects.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<T>());
 
         // One frame of dt seconds.
         public static void Frame(float dt)
@@ -65,7 +71,7 @@ namespace UnityEngine
         // Each enabled script on an active object, Start first the first time.
         private static void Call(string message)
         {
-            foreach (var script in objects.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<MonoBehaviour>()).Where(s => s.enabled).ToList())
+            foreach (var script in Active<MonoBehaviour>().Where(s => s.enabled).ToList())
             {
                 if (started.Add(script)) Send(script, "Start");
                 Send(script, message);

@@ -73,7 +73,7 @@ namespace UnityEngine
             a.gameObject != b.gameObject && !ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer));
 
         private static IEnumerable<Collider2D> Colliders() =>
-            Host.objects.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<Collider2D>()).Where(c => c.enabled);
+            Host.Active<Collider2D>().Where(c => c.enabled);
 
         private static bool InMask(Collider2D c, int layerMask) => (layerMask & (1 << c.gameObject.layer)) != 0;
 
@@ -117,7 +117,7 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             var colliders = Colliders().ToList();
-            foreach (var body in Host.objects.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<Rigidbody2D>()).ToList())
+            foreach (var body in Host.Active<Rigidbody2D>().ToList())
             {
                 body.Move(dt);
                 foreach (var a in colliders.Where(c => c.gameObject == body.gameObject && !c.isTrigger))
