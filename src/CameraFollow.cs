@@ -29,8 +29,8 @@ public class CameraFollow : MonoBehaviour
         if (!isCutcene)
         {
             // lerp is the fraction of the gap closed each physics step: 0 freezes the camera, 1
-            // snaps it to the target.
-            transform.position = Vector2.Lerp (this.transform.position, player.transform.position + camVar, lerp);
+            // snaps it to the target. The camera keeps its own z.
+            transform.position = (Vector3)Vector2.Lerp (this.transform.position, player.transform.position + camVar, lerp) + Vector3.forward * transform.position.z;
         }
     }
 

@@ -206,9 +206,9 @@ public class PlayerTests : Stage
         var target = new GameObject("Player");
         target.transform.position = new Vector3(10, 0);
         var camera = new GameObject("Main Camera", typeof(CameraFollow)).GetComponent<CameraFollow>();
-        (camera.player, camera.lerp) = (target, 0.5f);
+        (camera.player, camera.lerp, camera.transform.position) = (target, 0.5f, new Vector3(0, 0, -10));
         Run(1);
-        Assert.Equal(new Vector3(10, 1), camera.transform.position);
+        Assert.Equal(new Vector3(10, 1, -10), camera.transform.position);
         Input.Hold(KeyCode.DownArrow);
         Run(1);
         Assert.Equal(-1.5f, camera.transform.position.y, 0.01f);
