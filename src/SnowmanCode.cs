@@ -60,7 +60,7 @@ public class SnowmanCode : MonoBehaviour
                 // The layer mask decides what can block the line of sight; if nothing is hit,
                 // hit.transform is null.
                 RaycastHit2D hit = Physics2D.Raycast(transform.position, direction, range, ignoreEnemyRaycast);
-                if(hit.transform.gameObject == player && fireTimer <= 0)
+                if(hit.transform != null && hit.transform.gameObject == player && fireTimer <= 0)
                 {
                     // instanciate e changes snowball values
 
