@@ -6,6 +6,7 @@ public class FunctionTimer : MonoBehaviour
     private Action action;
     private float timer;
     private bool isDestoyed;
+    private GameObject hook;
 
     /// <summary>
     /// A new GameObject's hook calls this timer's Update every frame, so the action runs after the
@@ -16,6 +17,7 @@ public class FunctionTimer : MonoBehaviour
         FunctionTimer functionTimer = new FunctionTimer(action, timer);
         GameObject gameObject = new GameObject("FunctionTimer", typeof(MonobaheviourHook));
         gameObject.GetComponent<MonobaheviourHook>().onUpdate = functionTimer.Update;
+        functionTimer.hook = gameObject;
         return functionTimer;
     }
 
@@ -44,6 +46,7 @@ public class FunctionTimer : MonoBehaviour
     private void DestroySelf()
     {
         isDestoyed = true;
+        Destroy(hook);
     }
 
     private class MonobaheviourHook : MonoBehaviour

@@ -50,7 +50,7 @@ public class Nevasca : MonoBehaviour
     void EmpurrarJogador(Rigidbody2D rb)
     {
 
-        rb.AddForce(Vector3.left * forcaEmpurrao * Time.deltaTime, ForceMode2D.Force);
+        rb.AddForce(Vector3.left * forcaEmpurrao, ForceMode2D.Force);
     }
 
 }

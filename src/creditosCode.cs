@@ -9,7 +9,7 @@ public class creditosCode : MonoBehaviour
 
     void Start()
     {
-        comeca = true;
+        StartCoroutine(PodeComecar());
     }
 
     void Update()

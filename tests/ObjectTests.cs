@@ -177,7 +177,6 @@ public class ObjectTests : Stage
     public void BlizzardIsOffForTempoDesligadoThenPushesThePlayerLeftForTempoLigado()
     {
         var blizzard = Level.Trigger(Level.Box("Nevasca", "Untagged", 0, 0, 40, 5, typeof(Animator), typeof(Nevasca))).GetComponent<Nevasca>();
-        blizzard.forcaEmpurrao = 100;
         var player = Level.Box("Player", "Player", 0, 0, 1, 1, typeof(Rigidbody2D)).GetComponent<Rigidbody2D>();
         player.gravityScale = 0;
         var animator = blizzard.GetComponent<Animator>();

@@ -63,7 +63,7 @@ public class TimedTests : Stage
         Host.Set(new GameObject("Creditos", typeof(creditosCode)).GetComponent<creditosCode>(), ("a", text));
         SceneManager.LoadScene(3);
 
-        Run(2);
+        Run(5);
         Assert.Equal(47.5f, text.transform.position.y, 0.1f);
         Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
         Run(2);
