@@ -75,10 +75,11 @@ public class ObjectTests : Stage
         Run(1);
         Assert.True(snowman.render.flipX);
         player.transform.position = new Vector3(4, 0);
+        var sight = snowman.ignoreEnemyRaycast;
         snowman.ignoreEnemyRaycast = 0;
         Run(0.1f);
         Assert.Null(GameObject.Find("Bola(Clone)"));
-        snowman.ignoreEnemyRaycast = ~(1 << 8);
+        snowman.ignoreEnemyRaycast = sight;
         var wall = Level.Box("Parede", "Ground", 2, 0, 0.5f, 3);
         Run(1);
         Assert.False(snowman.render.flipX);
