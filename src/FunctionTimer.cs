@@ -5,7 +5,7 @@ public class FunctionTimer : MonoBehaviour
 {
     private Action action;
     private float timer;
-    private bool isDestoyed;
+    private bool isDestroyed;
     private GameObject hook;
 
     /// <summary>
@@ -15,8 +15,8 @@ public class FunctionTimer : MonoBehaviour
     public static FunctionTimer Create(Action action, float timer)
     {
         FunctionTimer functionTimer = new FunctionTimer(action, timer);
-        GameObject gameObject = new GameObject("FunctionTimer", typeof(MonobaheviourHook));
-        gameObject.GetComponent<MonobaheviourHook>().onUpdate = functionTimer.Update;
+        GameObject gameObject = new GameObject("FunctionTimer", typeof(MonoBehaviourHook));
+        gameObject.GetComponent<MonoBehaviourHook>().onUpdate = functionTimer.Update;
         functionTimer.hook = gameObject;
         return functionTimer;
     }
@@ -25,13 +25,13 @@ public class FunctionTimer : MonoBehaviour
     {
         this.action = action;
         this.timer = timer;
-        isDestoyed = false;
+        isDestroyed = false;
     }
 
     public void Update()
     {
         // Once fired, Update does nothing more, so the action runs at most once.
-        if (!isDestoyed)
+        if (!isDestroyed)
         {
             timer -= Time.deltaTime;
             // A timer of 0 fires on the first frame.
@@ -45,11 +45,11 @@ public class FunctionTimer : MonoBehaviour
 
     private void DestroySelf()
     {
-        isDestoyed = true;
+        isDestroyed = true;
         Destroy(hook);
     }
 
-    private class MonobaheviourHook : MonoBehaviour
+    private class MonoBehaviourHook : MonoBehaviour
     {
         public Action onUpdate;
         private void Update()
