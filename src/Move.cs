@@ -104,12 +104,12 @@ public class Move : MonoBehaviour
             {
                 // Jumps stay allowed for jumpBufferTimer seconds after leaving the ground.
                 jumpBufferTimerCounter = jumpBufferTimer;
-                if ((ground.CompareTag("Ground")))  
+                if (ground.CompareTag("Ground"))  
                 {
                     aceleracaoMove = aceleracaoGround;
                     desaceleracaoMove = desaceleracaoGround;
                 }
-                if ((ground.CompareTag("Ice")))  
+                if (ground.CompareTag("Ice"))  
                 {
                     aceleracaoMove = aceleracaoIce;
                     desaceleracaoMove = desaceleracaoIce;

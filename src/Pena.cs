@@ -19,12 +19,11 @@ public class Pena : MonoBehaviour
         collectable = false;
         timerRender = timerRenderMax;
 
-        Vector2 forceVector = Vector2.zero;
         // Random.Range with ints excludes the max, so the angle is 35 to 145 degrees, always
         // upward; force is 6, 7 or 8.
         float angle = Random.Range(35,146);
         float _force = Random.Range(6, 9);
-        forceVector = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
+        Vector2 forceVector = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
 
         rb.AddForce(forceVector * _force,ForceMode2D.Impulse);
     }

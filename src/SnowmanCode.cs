@@ -54,7 +54,7 @@ public class SnowmanCode : MonoBehaviour
                 render.flipX = true;
             }
 
-            if(Vector2.Distance((Vector2)player.transform.position, (Vector2)transform.position) <= range)
+            if(Vector2.Distance(player.transform.position, transform.position) <= range)
             {
                 Vector2 direction = (player.transform.position - transform.position).normalized;
                 // The layer mask decides what can block the line of sight; if nothing is hit,
