@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 7 to 14: the button, the enemies and the level's moving parts, each joined as a scene would.
+// The button, the enemies and the level's moving parts, each joined as a scene would.
 public class ObjectTests : Stage
 {
     [Fact]
@@ -50,7 +50,7 @@ public class ObjectTests : Stage
         Assert.All(enemy.GetComponents<BoxCollider2D>(), c => Assert.False(c.enabled));
         Assert.Equal(new Vector3(0, 0), GameObject.Find("Coracao(Clone)").transform.position);
         enemy.Destroy();
-        Run(0.02f);
+        Run(Level.FrameTime);
         Assert.False(enemy);
     }
 
@@ -129,7 +129,7 @@ public class ObjectTests : Stage
         Assert.Equal(-1, rat.transform.right.x, 0.01f);
         var player = Level.Trigger(Level.Box("Player", "Player", rat.transform.position.x - 2.5f, 0, 1, 1));
         player.layer = Level.PlayerLayer;
-        Run(0.02f);
+        Run(Level.FrameTime);
         Assert.Equal(-6, body.velocity.x);
         Assert.True(body.velocity.y > 4);
         Run(0.9f);
@@ -159,7 +159,7 @@ public class ObjectTests : Stage
         {
             var bat = GameObject.Find("Morcego(Clone)").transform;
             var y = bat.position.y;
-            Run(0.02f);
+            Run(Level.FrameTime);
             Assert.Equal(way * 0.2f, bat.position.y - y, 0.01f);
         }
         Run(0.2f);
@@ -205,17 +205,17 @@ public class ObjectTests : Stage
         var player = Level.Box("Player", "Player", 5, 0, 1, 1, typeof(Rigidbody2D)).GetComponent<Rigidbody2D>();
         player.gravityScale = 0;
 
-        Run(0.02f);
+        Run(Level.FrameTime);
         Assert.Same(appear, animation.clip);
         control.canAnimateTrigger();
         player.transform.position = new Vector3(0, 0);
-        Run(0.02f);
+        Run(Level.FrameTime);
         Assert.Same(disappear, animation.clip);
         player.transform.position = new Vector3(5, 0);
         Run(0.5f);
         Assert.Same(disappear, animation.clip);
         control.canAnimateTrigger();
-        Run(0.02f);
+        Run(Level.FrameTime);
         Assert.Same(appear, animation.clip);
     }
 }

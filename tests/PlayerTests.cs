@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 6: the player, as the example's level joins it, with what it touches.
+// The player, as the example's level joins it, with what it touches.
 public class PlayerTests : Stage
 {
     private static float RunSpeed(string floor)
@@ -28,7 +28,7 @@ public class PlayerTests : Stage
         Assert.True(player.GetComponent<Rigidbody2D>().velocity.x < 0);
         Assert.True(player.GetComponent<SpriteRenderer>().flipX);
         Input.Hold(KeyCode.Escape);
-        Run(0.02f);
+        Run(Level.FrameTime);
         Assert.True(Application.quitCalled);
     }
 
@@ -41,13 +41,13 @@ public class PlayerTests : Stage
         var animator = player.GetComponent<Animator>();
         Run(0.1f);
         Input.Hold(KeyCode.Space);
-        Run(0.02f);
+        Run(Level.FrameTime);
         Assert.Equal(8, body.velocity.y);
         Assert.True(animator.GetBool("jump"));
         Input.Hold();
-        Run(0.02f);
+        Run(Level.FrameTime);
         Input.Hold(KeyCode.W);
-        Run(0.02f);
+        Run(Level.FrameTime);
         Assert.True(body.velocity.y < 7.9f);
 
         Run(2);
@@ -55,13 +55,13 @@ public class PlayerTests : Stage
         Input.Hold();
         Run(0.1f);
         Input.Hold(KeyCode.UpArrow);
-        Run(0.02f);
+        Run(Level.FrameTime);
         Assert.Equal(8, body.velocity.y);
         Input.Hold();
         Run(2);
         Assert.True(animator.GetBool("fall"));
         Input.Hold(KeyCode.Space);
-        Run(0.02f);
+        Run(Level.FrameTime);
         Assert.True(body.velocity.y < 0);
     }
 
@@ -78,9 +78,9 @@ public class PlayerTests : Stage
         void Hit(string tag)
         {
             (hazard.tag, hazard.transform.position) = (tag, new Vector3(50, 50));
-            Run(0.02f);
+            Run(Level.FrameTime);
             (hazard.transform.position, body.velocity) = (player.transform.position + new Vector3(1, 0), Vector2.zero);
-            Run(0.02f);
+            Run(Level.FrameTime);
             hazard.transform.position = new Vector3(50, 50);
         }
 
@@ -143,7 +143,7 @@ public class PlayerTests : Stage
             SceneManager.LoadScene(from);
             player.HoldKey = new GameObject("Chave");
             door.SetActive(false);
-            Run(0.02f);
+            Run(Level.FrameTime);
             door.SetActive(true);
             Run(1.9f);
             Assert.True(door.GetComponent<Animator>().enabled && door.GetComponent<AudioSource>().enabled);
@@ -159,9 +159,9 @@ public class PlayerTests : Stage
         var player = Level.Player(0, 0);
         player.GetComponent<Rigidbody2D>().gravityScale = 0;
         var heart = Level.Heart(0, 0);
-        Run(0.02f);
+        Run(Level.FrameTime);
         Assert.Equal(4, player.vidas);
-        Run(0.02f);
+        Run(Level.FrameTime);
         Assert.False(heart);
 
         GameObject Feather(float x)
@@ -172,7 +172,7 @@ public class PlayerTests : Stage
         }
         var taken = Feather(0);
         var left = Feather(20);
-        Run(0.02f);
+        Run(Level.FrameTime);
         Assert.True(taken.GetComponent<Rigidbody2D>().velocity.y > 3);
         Run(0.1f);
         Assert.False(taken.GetComponent<SpriteRenderer>().enabled);
@@ -196,7 +196,7 @@ public class PlayerTests : Stage
     {
         Level.Player(0, 0);
         var owl = Level.Trigger(Level.Box("Coruja", "Coruja", 0, 0, 1, 1, typeof(Animator)));
-        Run(0.02f);
+        Run(Level.FrameTime);
         Assert.True(owl.GetComponent<Animator>().GetBool("Livre"));
     }
 

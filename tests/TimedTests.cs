@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The jobs that run on time alone: no physics, no keys.
+// The parts that run on time alone: no physics, no keys.
 public class TimedTests : Stage
 {
     [Fact]
